@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Xml;
 using System;
-using ValsatoDebugInDll;
+using static Sensor.ValsatoDebugInDll;
 
 namespace Sensor
 {

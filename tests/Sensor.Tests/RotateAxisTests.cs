@@ -47,5 +47,15 @@ namespace Sensor.Tests
                 Assert.Equal(Axis.NONE, rotate.GetAxis());
             }
         }
+
+        [Fact]
+        public void TheCallersReadingKeepsItsValues()
+        {
+            // The game may hand the same reading on to MoveLevel or IsStillOrNot after this.
+            float[] reading = { -30, 2, 40 };
+            rotate.SetInputData(reading);
+
+            Assert.Equal(new float[] { -30, 2, 40 }, reading);
+        }
     }
 }

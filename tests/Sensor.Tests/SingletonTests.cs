@@ -31,6 +31,8 @@ namespace Sensor.Tests
 
             File.WriteAllText(path + "RotateAxis.xml", "<RotateAxis><Axis>Z</Axis></RotateAxis>");
             Assert.Equal("Z", Profile.m_Profile.GetValueFromXML("RotateAxis.xml", "Axis"));
+            // A missing file gives "" even after another file was read.
+            Assert.Equal("", Profile.m_Profile.GetValueFromXML("Missing.xml", "Axis"));
             Directory.Delete(path, true);
         }
     }

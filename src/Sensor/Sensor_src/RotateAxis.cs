@@ -69,9 +69,8 @@ namespace Sensor
 					raw_data[i] = 0.0f;
 				}
 				//先取绝对值，来判断是不是在移动
-				angle_speed[i] = Math.Abs(angle_speed[i]);
-				angle_speed[i] = ((angle_speed[i] < still_speed)) ? 0.0f : angle_speed[i];
-				input_data[i] = angle_speed[i];
+				input_data[i] = Math.Abs(angle_speed[i]);
+				input_data[i] = ((input_data[i] < still_speed)) ? 0.0f : input_data[i];
 			}
 
 			//收集初始数据

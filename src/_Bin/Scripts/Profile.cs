@@ -120,6 +120,7 @@ namespace Sensor
 		{
 			var path = file_path + file_name;
 			Manager.AddMessage( "路径：" + path);
+			root = null;
 			if ( System.IO.File.Exists( path ) )
 			{
 				if ( xml != null ) xml = null;

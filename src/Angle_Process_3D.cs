@@ -143,49 +143,40 @@ namespace Sensor
             switch (partnow)
             {
                 case MacIndexPart.LeftUpArm:
-                    Quaternion QuatTest1 = new Quaternion();
-                    QuatTest1 = InverS_S[Convert.ToInt32(MacIndexPart.LeftUpArm)] * quatnow;
-                    ModelQuat = initial_model_uparm_l * new Quaternion(QuatTest1.y, -QuatTest1.z, -QuatTest1.x, QuatTest1.w);
+                    Quaternion QuatLeftUpArm = InverS_S[Convert.ToInt32(MacIndexPart.LeftUpArm)] * quatnow;
+                    ModelQuat = initial_model_uparm_l * new Quaternion(QuatLeftUpArm.y, -QuatLeftUpArm.z, -QuatLeftUpArm.x, QuatLeftUpArm.w);
                     break;
                 case MacIndexPart.LeftForeArm:
-                    Quaternion QuatTest2 = new Quaternion();
-                    QuatTest2 = InverS_S[Convert.ToInt32(MacIndexPart.LeftForeArm)] * quatnow;
-                    ModelQuat = initial_model_forearm_l * new Quaternion(QuatTest2.y, -QuatTest2.z, -QuatTest2.x, QuatTest2.w);
+                    Quaternion QuatLeftForeArm = InverS_S[Convert.ToInt32(MacIndexPart.LeftForeArm)] * quatnow;
+                    ModelQuat = initial_model_forearm_l * new Quaternion(QuatLeftForeArm.y, -QuatLeftForeArm.z, -QuatLeftForeArm.x, QuatLeftForeArm.w);
                     break;
                 case MacIndexPart.RightUpArm:
-                    Quaternion QuatTest3 = new Quaternion();
-                    QuatTest3 = InverS_S[Convert.ToInt32(MacIndexPart.RightUpArm)] * quatnow;
-                    ModelQuat = initial_model_uparm * new Quaternion(-QuatTest3.y, -QuatTest3.z, QuatTest3.x, QuatTest3.w);
+                    Quaternion QuatRightUpArm = InverS_S[Convert.ToInt32(MacIndexPart.RightUpArm)] * quatnow;
+                    ModelQuat = initial_model_uparm * new Quaternion(-QuatRightUpArm.y, -QuatRightUpArm.z, QuatRightUpArm.x, QuatRightUpArm.w);
                     break;
                 case MacIndexPart.RightForeArm:
-                    Quaternion QuatTest4 = new Quaternion();
-                    QuatTest4 = InverS_S[Convert.ToInt32(MacIndexPart.RightForeArm)] * quatnow;
-                    ModelQuat = initial_model_forearm * new Quaternion(-QuatTest4.y, -QuatTest4.z, QuatTest4.x, QuatTest4.w);
+                    Quaternion QuatRightForeArm = InverS_S[Convert.ToInt32(MacIndexPart.RightForeArm)] * quatnow;
+                    ModelQuat = initial_model_forearm * new Quaternion(-QuatRightForeArm.y, -QuatRightForeArm.z, QuatRightForeArm.x, QuatRightForeArm.w);
                     break;
                 case MacIndexPart.Body:
-                    Quaternion QuatTest5 = new Quaternion();
-                    QuatTest5 = InverS_S[Convert.ToInt32(MacIndexPart.Body)] * quatnow;
-                    ModelQuat = initial_model_body * new Quaternion(-QuatTest5.x, QuatTest5.y, -QuatTest5.z, QuatTest5.w);
+                    Quaternion QuatBody = InverS_S[Convert.ToInt32(MacIndexPart.Body)] * quatnow;
+                    ModelQuat = initial_model_body * new Quaternion(-QuatBody.x, QuatBody.y, -QuatBody.z, QuatBody.w);
                     break;
                 case MacIndexPart.LeftBigLeg:
-                    Quaternion QuatTest6 = new Quaternion();
-                    QuatTest6 = InverS_S[Convert.ToInt32(MacIndexPart.LeftBigLeg)] * quatnow;
-                    ModelQuat = initial_model_bigleg_l * new Quaternion(QuatTest6.z, QuatTest6.y, -QuatTest6.x, QuatTest6.w);
+                    Quaternion QuatLeftBigLeg = InverS_S[Convert.ToInt32(MacIndexPart.LeftBigLeg)] * quatnow;
+                    ModelQuat = initial_model_bigleg_l * new Quaternion(QuatLeftBigLeg.z, QuatLeftBigLeg.y, -QuatLeftBigLeg.x, QuatLeftBigLeg.w);
                     break;
                 case MacIndexPart.LeftLitLeg:
-                    Quaternion QuatTest7 = new Quaternion();
-                    QuatTest7 = InverS_S[Convert.ToInt32(MacIndexPart.LeftLitLeg)] * quatnow;
-                    ModelQuat = initial_model_litleg_l * new Quaternion(QuatTest7.z, QuatTest7.y, -QuatTest7.x, QuatTest7.w);
+                    Quaternion QuatLeftLitLeg = InverS_S[Convert.ToInt32(MacIndexPart.LeftLitLeg)] * quatnow;
+                    ModelQuat = initial_model_litleg_l * new Quaternion(QuatLeftLitLeg.z, QuatLeftLitLeg.y, -QuatLeftLitLeg.x, QuatLeftLitLeg.w);
                     break;
                 case MacIndexPart.RightBigLeg:
-                    Quaternion QuatTest8 = new Quaternion();
-                    QuatTest8 = InverS_S[Convert.ToInt32(MacIndexPart.RightBigLeg)] * quatnow;
-                    ModelQuat = initial_model_bigleg * new Quaternion(-QuatTest8.z, QuatTest8.y, QuatTest8.x, QuatTest8.w);
+                    Quaternion QuatRightBigLeg = InverS_S[Convert.ToInt32(MacIndexPart.RightBigLeg)] * quatnow;
+                    ModelQuat = initial_model_bigleg * new Quaternion(-QuatRightBigLeg.z, QuatRightBigLeg.y, QuatRightBigLeg.x, QuatRightBigLeg.w);
                     break;
                 case MacIndexPart.RightLitLeg:
-                    Quaternion QuatTest9 = new Quaternion();
-                    QuatTest9 = InverS_S[Convert.ToInt32(MacIndexPart.RightLitLeg)] * quatnow;
-                    ModelQuat = initial_model_litleg * new Quaternion(-QuatTest9.z, QuatTest9.y, QuatTest9.x, QuatTest9.w);
+                    Quaternion QuatRightLitLeg = InverS_S[Convert.ToInt32(MacIndexPart.RightLitLeg)] * quatnow;
+                    ModelQuat = initial_model_litleg * new Quaternion(-QuatRightLitLeg.z, QuatRightLitLeg.y, QuatRightLitLeg.x, QuatRightLitLeg.w);
                     break;
                 default:
                     break;

@@ -184,7 +184,7 @@ namespace Sensor
 		{
 			var ShakeComplexityDegree = 2; // 抖动复杂度  
 
-			int Demarcate = Convert.ToInt32(Math.Floor((double)(DifMoveDate / ShakeComplexityDegree)));
+			int Demarcate = Convert.ToInt32(Math.Floor(DifMoveDate / ShakeComplexityDegree));
 			if (Demarcate > 8)
 				Demarcate = 8;
 			switch (Demarcate)

@@ -105,8 +105,8 @@ namespace Sensor
 				var xml_doc = new XmlDocument();
 				var xml_dec = xml_doc.CreateXmlDeclaration("1.0" , "UTF-8" , null);
 				xml_doc.AppendChild( xml_dec );
-				var first_elemrnt = xml_doc.CreateElement( root_tag );
-				xml_doc.AppendChild( first_elemrnt );
+				var first_element = xml_doc.CreateElement( root_tag );
+				xml_doc.AppendChild( first_element );
 				xml_doc.Save ( full_path );
 			}
 		}

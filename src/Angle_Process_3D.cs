@@ -78,57 +78,57 @@ namespace Sensor
         {
             if (IsExist[Convert.ToInt32(MacIndexPart.LeftUpArm)])
             {
-                initial_S_S[Convert.ToInt32(MacIndexPart.LeftUpArm)] = quat[Convert.ToInt32(MacIndexPart.LeftUpArm)];
-                InverS_S[Convert.ToInt32(MacIndexPart.LeftUpArm)] = Quaternion.Inverse
-                    (initial_S_S[Convert.ToInt32(MacIndexPart.LeftUpArm)]);
+                initial_sensor[Convert.ToInt32(MacIndexPart.LeftUpArm)] = quat[Convert.ToInt32(MacIndexPart.LeftUpArm)];
+                inverse_initial_sensor[Convert.ToInt32(MacIndexPart.LeftUpArm)] = Quaternion.Inverse
+                    (initial_sensor[Convert.ToInt32(MacIndexPart.LeftUpArm)]);
             }
             if (IsExist[Convert.ToInt32(MacIndexPart.LeftForeArm)])
             {
-                initial_S_S[Convert.ToInt32(MacIndexPart.LeftForeArm)] = quat[Convert.ToInt32(MacIndexPart.LeftForeArm)];
-                InverS_S[Convert.ToInt32(MacIndexPart.LeftForeArm)] = Quaternion.Inverse
-                    (initial_S_S[Convert.ToInt32(MacIndexPart.LeftForeArm)]);
+                initial_sensor[Convert.ToInt32(MacIndexPart.LeftForeArm)] = quat[Convert.ToInt32(MacIndexPart.LeftForeArm)];
+                inverse_initial_sensor[Convert.ToInt32(MacIndexPart.LeftForeArm)] = Quaternion.Inverse
+                    (initial_sensor[Convert.ToInt32(MacIndexPart.LeftForeArm)]);
             }
             if (IsExist[Convert.ToInt32(MacIndexPart.RightUpArm)])
             {
-                initial_S_S[Convert.ToInt32(MacIndexPart.RightUpArm)] = quat[Convert.ToInt32(MacIndexPart.RightUpArm)];
-                InverS_S[Convert.ToInt32(MacIndexPart.RightUpArm)] = Quaternion.Inverse
-                    (initial_S_S[Convert.ToInt32(MacIndexPart.RightUpArm)]);
+                initial_sensor[Convert.ToInt32(MacIndexPart.RightUpArm)] = quat[Convert.ToInt32(MacIndexPart.RightUpArm)];
+                inverse_initial_sensor[Convert.ToInt32(MacIndexPart.RightUpArm)] = Quaternion.Inverse
+                    (initial_sensor[Convert.ToInt32(MacIndexPart.RightUpArm)]);
             }
             if (IsExist[Convert.ToInt32(MacIndexPart.RightForeArm)])
             {
-                initial_S_S[Convert.ToInt32(MacIndexPart.RightForeArm)] = quat[Convert.ToInt32(MacIndexPart.RightForeArm)];
-                InverS_S[Convert.ToInt32(MacIndexPart.RightForeArm)] = Quaternion.Inverse
-                    (initial_S_S[Convert.ToInt32(MacIndexPart.RightForeArm)]);
+                initial_sensor[Convert.ToInt32(MacIndexPart.RightForeArm)] = quat[Convert.ToInt32(MacIndexPart.RightForeArm)];
+                inverse_initial_sensor[Convert.ToInt32(MacIndexPart.RightForeArm)] = Quaternion.Inverse
+                    (initial_sensor[Convert.ToInt32(MacIndexPart.RightForeArm)]);
             }
             if (IsExist[Convert.ToInt32(MacIndexPart.Body)])
             {
-                initial_S_S[Convert.ToInt32(MacIndexPart.Body)] = quat[Convert.ToInt32(MacIndexPart.Body)];
-                InverS_S[Convert.ToInt32(MacIndexPart.Body)] = Quaternion.Inverse
-                    (initial_S_S[Convert.ToInt32(MacIndexPart.Body)]);
+                initial_sensor[Convert.ToInt32(MacIndexPart.Body)] = quat[Convert.ToInt32(MacIndexPart.Body)];
+                inverse_initial_sensor[Convert.ToInt32(MacIndexPart.Body)] = Quaternion.Inverse
+                    (initial_sensor[Convert.ToInt32(MacIndexPart.Body)]);
             }
             if (IsExist[Convert.ToInt32(MacIndexPart.LeftBigLeg)])
             {
-                initial_S_S[Convert.ToInt32(MacIndexPart.LeftBigLeg)] = quat[Convert.ToInt32(MacIndexPart.LeftBigLeg)];
-                InverS_S[Convert.ToInt32(MacIndexPart.LeftBigLeg)] = Quaternion.Inverse
-                    (initial_S_S[Convert.ToInt32(MacIndexPart.LeftBigLeg)]);
+                initial_sensor[Convert.ToInt32(MacIndexPart.LeftBigLeg)] = quat[Convert.ToInt32(MacIndexPart.LeftBigLeg)];
+                inverse_initial_sensor[Convert.ToInt32(MacIndexPart.LeftBigLeg)] = Quaternion.Inverse
+                    (initial_sensor[Convert.ToInt32(MacIndexPart.LeftBigLeg)]);
             }
             if (IsExist[Convert.ToInt32(MacIndexPart.LeftLitLeg)])
             {
-                initial_S_S[Convert.ToInt32(MacIndexPart.LeftLitLeg)] = quat[Convert.ToInt32(MacIndexPart.LeftLitLeg)];
-                InverS_S[Convert.ToInt32(MacIndexPart.LeftLitLeg)] = Quaternion.Inverse
-                    (initial_S_S[Convert.ToInt32(MacIndexPart.LeftLitLeg)]);
+                initial_sensor[Convert.ToInt32(MacIndexPart.LeftLitLeg)] = quat[Convert.ToInt32(MacIndexPart.LeftLitLeg)];
+                inverse_initial_sensor[Convert.ToInt32(MacIndexPart.LeftLitLeg)] = Quaternion.Inverse
+                    (initial_sensor[Convert.ToInt32(MacIndexPart.LeftLitLeg)]);
             }
             if (IsExist[Convert.ToInt32(MacIndexPart.RightBigLeg)])
             {
-                initial_S_S[Convert.ToInt32(MacIndexPart.RightBigLeg)] = quat[Convert.ToInt32(MacIndexPart.RightBigLeg)];
-                InverS_S[Convert.ToInt32(MacIndexPart.RightBigLeg)] = Quaternion.Inverse
-                    (initial_S_S[Convert.ToInt32(MacIndexPart.RightBigLeg)]);
+                initial_sensor[Convert.ToInt32(MacIndexPart.RightBigLeg)] = quat[Convert.ToInt32(MacIndexPart.RightBigLeg)];
+                inverse_initial_sensor[Convert.ToInt32(MacIndexPart.RightBigLeg)] = Quaternion.Inverse
+                    (initial_sensor[Convert.ToInt32(MacIndexPart.RightBigLeg)]);
             }
             if (IsExist[Convert.ToInt32(MacIndexPart.RightLitLeg)])
             {
-                initial_S_S[Convert.ToInt32(MacIndexPart.RightLitLeg)] = quat[Convert.ToInt32(MacIndexPart.RightLitLeg)];
-                InverS_S[Convert.ToInt32(MacIndexPart.RightLitLeg)] = Quaternion.Inverse
-                    (initial_S_S[Convert.ToInt32(MacIndexPart.RightLitLeg)]);
+                initial_sensor[Convert.ToInt32(MacIndexPart.RightLitLeg)] = quat[Convert.ToInt32(MacIndexPart.RightLitLeg)];
+                inverse_initial_sensor[Convert.ToInt32(MacIndexPart.RightLitLeg)] = Quaternion.Inverse
+                    (initial_sensor[Convert.ToInt32(MacIndexPart.RightLitLeg)]);
             }
         }
         /// <summary>
@@ -143,39 +143,39 @@ namespace Sensor
             switch (partnow)
             {
                 case MacIndexPart.LeftUpArm:
-                    Quaternion QuatLeftUpArm = InverS_S[Convert.ToInt32(MacIndexPart.LeftUpArm)] * quatnow;
+                    Quaternion QuatLeftUpArm = inverse_initial_sensor[Convert.ToInt32(MacIndexPart.LeftUpArm)] * quatnow;
                     ModelQuat = initial_model_uparm_l * new Quaternion(QuatLeftUpArm.y, -QuatLeftUpArm.z, -QuatLeftUpArm.x, QuatLeftUpArm.w);
                     break;
                 case MacIndexPart.LeftForeArm:
-                    Quaternion QuatLeftForeArm = InverS_S[Convert.ToInt32(MacIndexPart.LeftForeArm)] * quatnow;
+                    Quaternion QuatLeftForeArm = inverse_initial_sensor[Convert.ToInt32(MacIndexPart.LeftForeArm)] * quatnow;
                     ModelQuat = initial_model_forearm_l * new Quaternion(QuatLeftForeArm.y, -QuatLeftForeArm.z, -QuatLeftForeArm.x, QuatLeftForeArm.w);
                     break;
                 case MacIndexPart.RightUpArm:
-                    Quaternion QuatRightUpArm = InverS_S[Convert.ToInt32(MacIndexPart.RightUpArm)] * quatnow;
+                    Quaternion QuatRightUpArm = inverse_initial_sensor[Convert.ToInt32(MacIndexPart.RightUpArm)] * quatnow;
                     ModelQuat = initial_model_uparm * new Quaternion(-QuatRightUpArm.y, -QuatRightUpArm.z, QuatRightUpArm.x, QuatRightUpArm.w);
                     break;
                 case MacIndexPart.RightForeArm:
-                    Quaternion QuatRightForeArm = InverS_S[Convert.ToInt32(MacIndexPart.RightForeArm)] * quatnow;
+                    Quaternion QuatRightForeArm = inverse_initial_sensor[Convert.ToInt32(MacIndexPart.RightForeArm)] * quatnow;
                     ModelQuat = initial_model_forearm * new Quaternion(-QuatRightForeArm.y, -QuatRightForeArm.z, QuatRightForeArm.x, QuatRightForeArm.w);
                     break;
                 case MacIndexPart.Body:
-                    Quaternion QuatBody = InverS_S[Convert.ToInt32(MacIndexPart.Body)] * quatnow;
+                    Quaternion QuatBody = inverse_initial_sensor[Convert.ToInt32(MacIndexPart.Body)] * quatnow;
                     ModelQuat = initial_model_body * new Quaternion(-QuatBody.x, QuatBody.y, -QuatBody.z, QuatBody.w);
                     break;
                 case MacIndexPart.LeftBigLeg:
-                    Quaternion QuatLeftBigLeg = InverS_S[Convert.ToInt32(MacIndexPart.LeftBigLeg)] * quatnow;
+                    Quaternion QuatLeftBigLeg = inverse_initial_sensor[Convert.ToInt32(MacIndexPart.LeftBigLeg)] * quatnow;
                     ModelQuat = initial_model_bigleg_l * new Quaternion(QuatLeftBigLeg.z, QuatLeftBigLeg.y, -QuatLeftBigLeg.x, QuatLeftBigLeg.w);
                     break;
                 case MacIndexPart.LeftLitLeg:
-                    Quaternion QuatLeftLitLeg = InverS_S[Convert.ToInt32(MacIndexPart.LeftLitLeg)] * quatnow;
+                    Quaternion QuatLeftLitLeg = inverse_initial_sensor[Convert.ToInt32(MacIndexPart.LeftLitLeg)] * quatnow;
                     ModelQuat = initial_model_litleg_l * new Quaternion(QuatLeftLitLeg.z, QuatLeftLitLeg.y, -QuatLeftLitLeg.x, QuatLeftLitLeg.w);
                     break;
                 case MacIndexPart.RightBigLeg:
-                    Quaternion QuatRightBigLeg = InverS_S[Convert.ToInt32(MacIndexPart.RightBigLeg)] * quatnow;
+                    Quaternion QuatRightBigLeg = inverse_initial_sensor[Convert.ToInt32(MacIndexPart.RightBigLeg)] * quatnow;
                     ModelQuat = initial_model_bigleg * new Quaternion(-QuatRightBigLeg.z, QuatRightBigLeg.y, QuatRightBigLeg.x, QuatRightBigLeg.w);
                     break;
                 case MacIndexPart.RightLitLeg:
-                    Quaternion QuatRightLitLeg = InverS_S[Convert.ToInt32(MacIndexPart.RightLitLeg)] * quatnow;
+                    Quaternion QuatRightLitLeg = inverse_initial_sensor[Convert.ToInt32(MacIndexPart.RightLitLeg)] * quatnow;
                     ModelQuat = initial_model_litleg * new Quaternion(-QuatRightLitLeg.z, QuatRightLitLeg.y, QuatRightLitLeg.x, QuatRightLitLeg.w);
                     break;
                 default:
@@ -340,9 +340,9 @@ namespace Sensor
         private Quaternion initial_model_bigleg_l = new Quaternion(0, 0, 0, 1);
         private Quaternion initial_model_litleg_l = new Quaternion(0, 0, 0, 1);
         //传感器的初始化矩阵
-        private Quaternion[] initial_S_S = new Quaternion[12];
+        private Quaternion[] initial_sensor = new Quaternion[12];
         //传感器初始化矩阵的逆矩阵
-        private Quaternion[] InverS_S = new Quaternion[12];
+        private Quaternion[] inverse_initial_sensor = new Quaternion[12];
         #endregion
         #endregion
     }

@@ -179,12 +179,12 @@ namespace Sensor
 		/// 获取状态
 		/// </summary>
 		/// <returns>The state.</returns>
-		/// <param name="DifMoveDate">Dif move date.</param>
-		private State get_state( float DifMoveDate )
+		/// <param name="DifMoveData">Dif move data.</param>
+		private State get_state( float DifMoveData )
 		{
 			var ShakeComplexityDegree = 2; // 抖动复杂度  
 
-			int Demarcate = Convert.ToInt32(Math.Floor(DifMoveDate / ShakeComplexityDegree));
+			int Demarcate = Convert.ToInt32(Math.Floor(DifMoveData / ShakeComplexityDegree));
 			if (Demarcate > 8)
 				Demarcate = 8;
 			switch (Demarcate)

@@ -38,10 +38,10 @@ namespace Sensor
             float[] Angle = new float[3];                           //0位置为X轴,1位置为Y轴,2位置为Z轴
 
             //四元素与欧拉角转换
-            float[] EulerDatInit_ZXY = new float[3];                //初始欧拉角值（先绕Z轴旋转，再绕X轴旋转，最后绕Y轴旋转）
-            float[] EulerDatInit_ZYX = new float[3];                //初始欧拉角值（先绕Z轴旋转，再绕Y轴旋转，最后绕X轴旋转）
-            float[] EulerDatRealtime_ZXY = new float[3];            //实时欧拉角值（先绕Z轴旋转，再绕X轴旋转，最后绕Y轴旋转）
-            float[] EulerDatRealtime_ZYX = new float[3];            //实时欧拉角值（先绕Z轴旋转，再绕Y轴旋转，最后绕X轴旋转）
+            float[] EulerDatInit_ZXY;                               //初始欧拉角值（先绕Z轴旋转，再绕X轴旋转，最后绕Y轴旋转）
+            float[] EulerDatInit_ZYX;                               //初始欧拉角值（先绕Z轴旋转，再绕Y轴旋转，最后绕X轴旋转）
+            float[] EulerDatRealtime_ZXY;                           //实时欧拉角值（先绕Z轴旋转，再绕X轴旋转，最后绕Y轴旋转）
+            float[] EulerDatRealtime_ZYX;                           //实时欧拉角值（先绕Z轴旋转，再绕Y轴旋转，最后绕X轴旋转）
             EulerDatInit_ZYX = MyQuat2Eul(QuatDatInit);
             EulerDatRealtime_ZYX = MyQuat2Eul(QuatDatRealtime);
             EulerDatInit_ZXY = MyQuat2Eul(QuatDatInit, "zxy");
@@ -417,10 +417,10 @@ namespace Sensor
         /// <returns>角度值</returns>
         public float TwoSensorAngleProcessDat(Quaternion QuatDatA, Quaternion QuatDatB, Angle_Process.ActionType typeA)
         {
-            float[] EulerDatA_ZYX = new float[3];                //A初始欧拉角值（先绕Z轴旋转，再绕Y轴旋转，最后绕X轴旋转）
-            float[] EulerDatB_ZYX = new float[3];                //B初始欧拉角值（先绕Z轴旋转，再绕Y轴旋转，最后绕X轴旋转）
-            float[] EulerDatA_ZXY = new float[3];                //A初始欧拉角值（先绕Z轴旋转，再绕X轴旋转，最后绕Y轴旋转）
-            float[] EulerDatB_ZXY = new float[3];                //B初始欧拉角值（先绕Z轴旋转，再绕X轴旋转，最后绕Y轴旋转）
+            float[] EulerDatA_ZYX;                               //A初始欧拉角值（先绕Z轴旋转，再绕Y轴旋转，最后绕X轴旋转）
+            float[] EulerDatB_ZYX;                               //B初始欧拉角值（先绕Z轴旋转，再绕Y轴旋转，最后绕X轴旋转）
+            float[] EulerDatA_ZXY;                               //A初始欧拉角值（先绕Z轴旋转，再绕X轴旋转，最后绕Y轴旋转）
+            float[] EulerDatB_ZXY;                               //B初始欧拉角值（先绕Z轴旋转，再绕X轴旋转，最后绕Y轴旋转）
             float EulerLeft = 0;
             float EulerRight = 0;
             float Angle = 0;

@@ -72,6 +72,7 @@ namespace Sensor
 			catch( Exception e )
 			{
 				Manager.AddMessage( "存档创建失败：" + e.Message);
+				return;
 			}
 			InitXML();
 			Manager.AddMessage( "创建存档成功");

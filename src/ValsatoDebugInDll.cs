@@ -23,6 +23,7 @@ namespace Sensor
         List<string> msg = new List<string>();
         public void AddMessage(String str)
         {
+            msg.Clear();
             msg.Add(str);
         }
         /// <summary>
